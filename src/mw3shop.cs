@@ -564,11 +564,12 @@ namespace mw3shop
         }
 
         /// <summary>
-        /// Does nothing when a player connects.
+        /// Loads or creates the player's points through AddKey, before any other callback looks
+        /// up the XUID.
         /// </summary>
         public override void OnPlayerConnect(ServerClient Client)
         {
-           
+            AddKey(Client.XUID);
         }
 
         /// <summary>
