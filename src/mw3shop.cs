@@ -87,6 +87,8 @@ namespace mw3shop
                             Points[Attacker.XUID] += 100;
                             // Shows the total after the award, read back from the dictionary.
                             iPrintLnBold("^5У тебя уже ^1" + Points[Attacker.XUID] + "^5 очков", Attacker);
+                            // After the award, a player at exactly 100 kills is announced to everyone.
+                            unrealTournament(Attacker);
                 }
                 catch (Exception ex)
                 {
