@@ -2,7 +2,7 @@
 # Installs Debian's mariadb-server when it is absent, starts it, and creates the shop's database
 # and user, those of sv_config.ini's [Shop] section.
 set -e
-if ! command -v mariadbd >/dev/null; then
+if ! dpkg -s mariadb-server >/dev/null 2>&1; then
     apt-get update -q
     DEBIAN_FRONTEND=noninteractive apt-get install -y -q mariadb-server
 fi
