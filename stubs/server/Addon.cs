@@ -71,7 +71,7 @@ namespace Addon
 
         public void iPrintLnBold(string message, ServerClient client) => Program.Tell(client, " bold", message);
 
-        public void TellClient(int clientNum, string message, bool bold) => Program.Tell(Program.Clients[clientNum], " tell", message);
+        public void TellClient(int clientNum, string message, bool flag) => Program.Tell(Program.Clients[clientNum], " tell", message);
 
         public int GetWeapon(string name) => Number(Weapons, name);
 
