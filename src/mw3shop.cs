@@ -578,8 +578,8 @@ namespace mw3shop
         /// Handles every chat message. It reads the sender's points, loads all prices, then tests
         /// Message against fixed command strings in order, and the first match handles it and
         /// returns ChatNone. Purchases happen only inside the team branches. An exception anywhere
-        /// is caught, and the method then returns 0, just as it does for a message that matches
-        /// nothing.
+        /// is caught and shown to the sender, and the method then returns 0, just as it does for a
+        /// message that matches nothing.
         /// </summary>
         public override Addon.ChatType OnSay(string Message, Addon.ServerClient Client)
         {
@@ -604,7 +604,7 @@ namespace mw3shop
             try
             {
                 // Runs first. If looking up the XUID throws, the catch skips every command, so the
-                // sender gets no response to any of them.
+                // sender gets only the error line for any of them.
                 clientP = Points[Client.XUID];
 
 
@@ -815,13 +815,13 @@ namespace mw3shop
                     // Allied purchases all follow one pattern: convert the price, refuse if the
                     // balance is below it, otherwise equip and subtract. A balance equal to the
                     // price is enough; 500 points buys a 500 item and leaves 0. Convert.ToInt32 on
-                    // empty text throws, the catch swallows it, and the player sees no message.
+                    // empty text throws, and the catch shows the error to the player.
                     if (Client.Team == Teams.ALLIES)
                     {
                         if (Message == "!59")
                         {
                             // Fails with a format error if AC130_25mmCost is blank or not a
-                            // number, and the purchase is silently dropped by the catch.
+                            // number, and the catch shows the error instead of a purchase.
                             int AC130_25mmCostI = Convert.ToInt32(AC130_25mmCost);
 
                             if (Points[Client.XUID] < AC130_25mmCostI) { iPrintLnBold("^1Не хватает очков!", Client); }
@@ -2076,7 +2076,11 @@ namespace mw3shop
                 }
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                // A failed lookup or price conversion is shown to the sender as a chat line.
+                iPrintLn("[^1DEV^7]: " + ex.Message, Client);
+            }
 
             // Returns the ChatType with value 0 for messages that matched no command and for those
             // whose handling threw.

@@ -161,7 +161,7 @@ namespace mw3shop.Tests
         }
 
         [Fact]
-        public void Purchase_WithABlankPriceDoesNothing()
+        public void Purchase_WithABlankPriceShowsTheErrorAndSellsNothing()
         {
             string xuid = NewXuid();
             Store(xuid, 1000);
@@ -171,7 +171,7 @@ namespace mw3shop.Tests
             File.WriteAllText(server.Config, File.ReadAllText(server.Config).Replace("mp5Cost=500", "mp5Cost="));
             server.Send("say 0 !11", "status");
             string output = server.Quit();
-            Assert.DoesNotContain("[Ivan", output);
+            Assert.Contains("[Ivan] [^1DEV^7]: ", output);
             Assert.Contains("primary=none", output);
             Assert.Equal(1000, Stored(xuid));
         }
