@@ -239,7 +239,7 @@ namespace mw3shop
             ServerPrint("<=======================================>");
             // Attached before any value can change, so every later change to Points raises an
             // UPDATE through the open connection.
-            Points.KeyModified += new ObservableDictionary<string, int>.KeyModifiedEvent(Points_KeyModified);
+            Points.KeyModified += Points_KeyModified;
             // Runs before the worker is queued, so the worker's one-time settings reads come after
             // these default writes.
             setup();
@@ -581,7 +581,7 @@ namespace mw3shop
         /// is caught and shown to the sender, and the method then returns 0, just as it does for a
         /// message that matches nothing.
         /// </summary>
-        public override Addon.ChatType OnSay(string Message, Addon.ServerClient Client)
+        public override ChatType OnSay(string Message, ServerClient Client)
         {
 
             // Balance read once at the start of the call and shown by !mypoints. Purchase checks
