@@ -831,10 +831,9 @@ namespace mw3shop
                                 // Unlike most weapon purchases, this one sets the reserve
                                 // PrimaryAmmo rather than the clip and does not change
                                 // CurrentWeapon.
-                                int ac130_25mm_mp2 = GetWeapon("ac130_25mm_mp");
                                 Client.Other.PrimaryWeaponAkimbo = false;
                                 Client.Other.SecondaryWeaponAkimbo = false;
-                                Client.Other.PrimaryWeapon = ac130_25mm_mp2;
+                                Client.Other.PrimaryWeapon = GetWeapon("ac130_25mm_mp");
                                 Client.Ammo.PrimaryAmmo = 9999;
                                 // Points are subtracted after the player is equipped. The
                                 // assignment is the change that reaches the table.
@@ -895,12 +894,11 @@ namespace mw3shop
 
                             else
                             {
-                                int iw5_ak47_mpi = GetWeapon("iw5_ak47_mp");
                                 // Sets the akimbo flag before the weapon is assigned. The
                                 // secondary akimbo flag and CurrentWeapon are left as they were.
                                 Client.Other.PrimaryWeaponAkimbo = true;
 
-                                Client.Other.PrimaryWeapon = iw5_ak47_mpi;
+                                Client.Other.PrimaryWeapon = GetWeapon("iw5_ak47_mp");
                                 // Gives a clip of 1034, the largest clip set anywhere in the shop.
                                 Client.Ammo.PrimaryAmmoClip = 1034;
 
@@ -1465,10 +1463,9 @@ namespace mw3shop
                             else
                             {
 
-                                int claymore_mpi = GetWeapon("claymore_mp");
                                 Client.Other.PrimaryWeaponAkimbo = false;
                                 Client.Other.SecondaryWeaponAkimbo = false;
-                                Client.Other.Equipment = claymore_mpi;
+                                Client.Other.Equipment = GetWeapon("claymore_mp");
                                 Client.Ammo.EquipmentAmmo = 2;
 
                                 Points[Client.XUID] = Points[Client.XUID] - claymoreCostI;
@@ -1981,8 +1978,7 @@ namespace mw3shop
                         if (Points[Client.XUID] < empI) { iPrintLnBold("^1Не хватает очков!", Client); }
                         else
                         {
-                            int offhand = GetWeapon("emp_grenade_mp");
-                            Client.Other.OffhandWeapon = offhand;
+                            Client.Other.OffhandWeapon = GetWeapon("emp_grenade_mp");
                             Client.Ammo.OffhandAmmo = 2;
 
                             Points[Client.XUID] = Points[Client.XUID] - empI;
@@ -2000,8 +1996,7 @@ namespace mw3shop
                         if (Points[Client.XUID] < cxCostI) { iPrintLnBold("^1Не хватает очков!", Client); }
                         else
                         {
-                            int semtex = GetWeapon("semtex_mp");
-                            Client.Other.Equipment = semtex;
+                            Client.Other.Equipment = GetWeapon("semtex_mp");
                             Client.Ammo.EquipmentAmmo = 1;
 
                             Points[Client.XUID] = Points[Client.XUID] - cxCostI;
@@ -2022,8 +2017,7 @@ namespace mw3shop
                         else
                         {
 
-                            int throwingknife_mpI = GetWeapon("throwingknife_mp");
-                            Client.Other.Equipment = throwingknife_mpI;
+                            Client.Other.Equipment = GetWeapon("throwingknife_mp");
                             Client.Ammo.EquipmentAmmo = 1;
 
 
